@@ -766,7 +766,7 @@ namespace PlanePlot
 			{
 				this.ShowObjectProperty();
 			}
-			if((type & RefreshType.mapSel) == RefreshType.mapSel)
+			if((type & RefreshType.map_sel_changed) == RefreshType.map_sel_changed)
 			{
 				// Sends the active view's m_rect to the object list; this is skipped when no
 				// PlaneView is active.

@@ -24,6 +24,11 @@ namespace PlanePlot
 		Point downPt = new Point();
 		Image tempImg = null;
 
+		public MapCtl()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose( bool disposing )
 		{
 			if (disposing && components != null) 
@@ -280,7 +285,24 @@ namespace PlanePlot
 				}
 			}
 		}
-	
+
+		/// <summary>
+		/// While the left button drags, shows the rubber band: the image taken at MouseDown with
+		/// the rectangle between the down point and the pointer drawn on it.
+		/// </summary>
+		private void MapCtl_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if (working && e.Button == MouseButtons.Left && tempImg != null)
+			{
+				tmpRect = new Rectangle(Math.Min(downPt.X, e.X), Math.Min(downPt.Y, e.Y),
+					Math.Abs(e.X - downPt.X), Math.Abs(e.Y - downPt.Y));
+				Graphics g = CreateGraphics();
+				g.DrawImage(tempImg, new Rectangle(0, 0, ClientSize.Width, ClientSize.Height));
+				g.DrawRectangle(penDash, tmpRect);
+				g.Dispose();
+			}
+		}
+
 		/// <summary>
 		/// Double-click resets the selection to the whole inflated bound.
 		/// </summary>

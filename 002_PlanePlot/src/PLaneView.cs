@@ -35,6 +35,11 @@ namespace PlanePlot
 		PlaneViewProperty myViewProperty = null;
 		XMLviewer myViewXml = null;
 
+		public PlaneView()
+		{
+			InitializeComponent();
+		}
+
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )

@@ -375,6 +375,44 @@ namespace PlanePlot
 			}
 			return null;
 		}
+		/// <summary>
+		/// Draws dataPoints into myImage, sized to the area right of panelLeft where
+		/// Simulation_Paint shows it: the step runs along x and the height along y.
+		/// </summary>
+		public void BuildImageFromData(drawMtd mtd)
+		{
+			imgSize = new Size(ClientSize.Width - panelLeft.Size.Width, ClientSize.Height);
+			m_rect = GetBound();
+			// A walk on one step or at one height has a bound of zero width or height, which
+			// ToClientPos would divide by; the margin keeps such points inside the image.
+			m_rect.Inflate(m_rect.Width/10 + 1, m_rect.Height/10 + 1);
+
+			PlotUI ui = m_data.myUI;
+			myImage = new Bitmap(imgSize.Width, imgSize.Height);
+			Graphics g = Graphics.FromImage(myImage);
+			g.Clear(ui.colorBk);
+			Pen nodePen = new Pen(ui.colorNode, ui.widthNode);
+			Pen linePen = new Pen(ui.colorArrow, ui.widthArrow);
+			foreach(dataPoint dp in dataPoints)
+			{
+				Point p = ToClientPos(dp.step, dp.height);
+				if(mtd == drawMtd.strip)
+				{
+					g.DrawLine(nodePen, p.X, imgSize.Height, p.X, p.Y);
+				}
+				else
+				{
+					dataPoint lastDP = GetLastStepDP(dp);
+					g.DrawLine(linePen, ToClientPos(lastDP.step, lastDP.height), p);
+					Rectangle rect = new Rectangle(p, new Size(0, 0));
+					rect.Inflate(ui.rectRadius, ui.rectRadius);
+					g.DrawEllipse(nodePen, rect);
+				}
+			}
+			linePen.Dispose();
+			nodePen.Dispose();
+			g.Dispose();
+		}
 		#endregion
 
 		private void Simulation_Paint(object sender, System.Windows.Forms.PaintEventArgs e)

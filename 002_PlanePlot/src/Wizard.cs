@@ -26,6 +26,7 @@ namespace PlanePlot
 		propertyWnd = 0x10,
 		AllPlaneViews = 0x20,
 		map_sel_changed = 0x40,
+		activeplaneview = 0x80,
 		
 	}
 }
