@@ -285,13 +285,16 @@ namespace PlanePlot
 			dataPoints.Add(newData);
 			int nLength = node.GetLength();
 
-			// Nothing in the loop clears this flag, so every node ends with the "end of line"
-			// message and the maxStep branch below is never reached.
+			// A node with a valid connection is not an end of line; at maxStep the walk stops
+			// going deeper, so a closed loop ends there.
 			bool bEndline = true;
 			for(int i=0; i<nLength; i++)
 			{
 				if(node.TestConnAt(i))
 				{
+					bEndline = false;
+					if(step>=maxStep)
+						break;
 					// A connection whose target ID is not found is logged and skipped; the other
 					// connections still run.
 					Node conNode = m_data.m_nodes.GetWithID(node.m_connIDs[i].id);
@@ -303,8 +306,8 @@ namespace PlanePlot
 			}
 
 			if(bEndline)
-				MyText.Text += "-->n" + node.ToString()+" end of line: total steps "+step.ToString()+"\r\n";
-			else if(step>maxStep)
+				MyText.Text += "-->n" + node.m_ID.ToString()+" end of line: total steps "+step.ToString()+"\r\n";
+			else if(step>=maxStep)
 				MyText.Text += " We will stop here, too many recursions. total steps"+step.ToString()+"\r\n";
 		}
 		/// <summary>
