@@ -693,15 +693,15 @@ namespace PlanePlot
 				if( creationBar.Buttons[i].Pushed )
 					break;
 			}
-			// The mapping goes by button position, not by button name: position 2 (Core) returns
-			// Tools.node and position 3 (Node) returns Tools.core.
+			// The mapping goes by button position, not by button name: position 2 is Core and
+			// position 3 is Node.
 			switch(i)
 			{
 			case 2:
-				return Tools.node;
+				return Tools.core;
 
 			case 3:
-				return Tools.core;
+				return Tools.node;
 
 			case 4:
 				return Tools.axon;
@@ -834,12 +834,16 @@ namespace PlanePlot
 
 		private void ShowHeaderInfo_Click(object sender, System.EventArgs e)
 		{
-		
+			if(GetCurrentData() == null)
+				return;
+			GetCurrentData().UpdateHearder();
+			propertyWnd.ShowProperty(GetCurrentData().m_header);
 		}
 
 		private void Pereferences_Click(object sender, System.EventArgs e)
         {
-		
+			if(GetCurrentData() != null)
+				propertyWnd.ShowProperty(GetCurrentData().m_setting);
 		}
 
         public void NewIntegrator_Click(object sender, System.EventArgs e)

@@ -237,6 +237,7 @@ namespace PlanePlot
 			PlotUI ui = this.m_rootData.myUI;
 			//draw all the nodes
 			Graphics g = e.Graphics;
+			g.Clear(ui.colorBk);
 			Pen pen = new Pen(ui.colorNode,ui.widthNode);
 			foreach(Node node in m_rootData.m_nodes)
 			{

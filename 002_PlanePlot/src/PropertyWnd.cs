@@ -123,6 +123,16 @@ namespace PlanePlot
             // CmmHeight
             // 
             this.CmmHeight.Location = new System.Drawing.Point(72, 8);
+            this.CmmHeight.Maximum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            0});
+            this.CmmHeight.Minimum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            -2147483648});
             this.CmmHeight.Name = "CmmHeight";
             this.CmmHeight.Size = new System.Drawing.Size(72, 21);
             this.CmmHeight.TabIndex = 1;
@@ -130,6 +140,16 @@ namespace PlanePlot
             // CmmPosX
             // 
             this.CmmPosX.Location = new System.Drawing.Point(96, 32);
+            this.CmmPosX.Maximum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            0});
+            this.CmmPosX.Minimum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            -2147483648});
             this.CmmPosX.Name = "CmmPosX";
             this.CmmPosX.Size = new System.Drawing.Size(72, 21);
             this.CmmPosX.TabIndex = 2;
@@ -137,6 +157,16 @@ namespace PlanePlot
             // CmmPosY
             // 
             this.CmmPosY.Location = new System.Drawing.Point(96, 56);
+            this.CmmPosY.Maximum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            0});
+            this.CmmPosY.Minimum = new decimal(new int[] {
+            -1,
+            -1,
+            -1,
+            -2147483648});
             this.CmmPosY.Name = "CmmPosY";
             this.CmmPosY.Size = new System.Drawing.Size(72, 21);
             this.CmmPosY.TabIndex = 3;

@@ -43,5 +43,60 @@ namespace PlanePlot.Tests
 				Assert.Equal(path, opened.RootData.m_header.XmlFilePath);
 			}
 		}
+
+		[Fact]
+		public void ZoomButtonsAndShowAllNodesChangeTheRegion()
+		{
+			using (MainWnd mainWnd = Harness.NewMainWnd())
+			{
+				PlaneView view = Harness.NewPlaneView(mainWnd);
+				RectangleF all = view.m_rect;
+
+				Harness.Raise(Harness.Get<Button>(view, "ShrinkBtn"), "OnClick", System.EventArgs.Empty);
+				RectangleF shrunk = view.m_rect;
+				Assert.True(shrunk.Width < all.Width && all.Contains(shrunk));
+
+				Harness.Raise(Harness.Get<Button>(view, "EnLargeBtn"), "OnClick", System.EventArgs.Empty);
+				Harness.Raise(Harness.Get<Button>(view, "EnLargeBtn"), "OnClick", System.EventArgs.Empty);
+				Assert.True(view.m_rect.Contains(all) && view.m_rect.Width > all.Width);
+
+				Harness.Get<MenuItem>(view, "menuShowNodes").PerformClick();
+				Assert.Equal(all, view.m_rect);
+			}
+		}
+
+		[Fact]
+		public void ShowXmlCodeShowsTheSavedRootElement()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "planeplot-xml.xml");
+			using (MainWnd mainWnd = Harness.NewMainWnd())
+			{
+				PlaneView view = Harness.NewPlaneView(mainWnd);
+				view.SaveAsXmlData(path);
+
+				Harness.Get<MenuItem>(view, "menuXML_show").PerformClick();
+				Application.DoEvents();
+
+				XMLviewer viewer = Harness.Get<XMLviewer>(view, "myViewXml");
+				string text = Harness.Get<TextBox>(viewer, "MyText").Text;
+				Assert.StartsWith("<RootData", text);
+				Assert.EndsWith("</RootData>", text);
+			}
+		}
+
+		[Fact]
+		public void TheViewPaintsItsBackgroundColour()
+		{
+			using (MainWnd mainWnd = Harness.NewMainWnd())
+			{
+				PlaneView view = Harness.NewPlaneView(mainWnd);
+				view.RootData.myUI.BackGroundColor = Color.Yellow;
+				Bitmap image = new Bitmap(view.ClientSize.Width, view.ClientSize.Height);
+				using (Graphics g = Graphics.FromImage(image))
+					Harness.Raise(view, "OnPaint", new PaintEventArgs(g, view.ClientRectangle));
+
+				Assert.Equal(Color.Yellow.ToArgb(), image.GetPixel(image.Width / 2, image.Height - 3).ToArgb());
+			}
+		}
 	}
 }

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace PlanePlot.Tests
 {
-	public class MapCtlTests
+	public class ObjectsViewTests
 	{
 		[Fact]
 		public void ClickAndDragOnTheMinimapMoveTheViewRegion()
@@ -30,6 +30,22 @@ namespace PlanePlot.Tests
 				Assert.Equal(bound.X + bound.Width * 20 / map.ClientSize.Width, view.m_rect.X, 3);
 				Assert.Equal(bound.Width * 40 / map.ClientSize.Width, view.m_rect.Width, 3);
 				Assert.Equal(bound.Height * 40 / map.ClientSize.Height, view.m_rect.Height, 3);
+			}
+		}
+
+		[Fact]
+		public void ChoosingANodeInTheObjectsListSelectsIt()
+		{
+			using (MainWnd mainWnd = Harness.NewMainWnd())
+			{
+				PlaneView view = Harness.NewPlaneView(mainWnd);
+				TreeView tree = Harness.Get<TreeView>(Harness.Get<ObjectsViewWnd>(mainWnd, "objectsViewWnd"), "ObjectsTree");
+
+				tree.SelectedNode = tree.Nodes[0].Nodes[1];
+				Application.DoEvents();
+
+				Assert.Equal("Node ID=1", tree.Nodes[0].Nodes[1].Text);
+				Assert.Same(view.RootData.m_nodes.GetWithID(1), view.RootData.m_nodes.GetLastSelection());
 			}
 		}
 	}
