@@ -250,7 +250,16 @@ namespace PlanePlot
 
 		private void DeleteLayer_Click(object sender, System.EventArgs e)
 		{
-		
+			// Like Add, this needs the Layers table that New or Open creates.
+			if(m_LayerDS==null)
+				return;
+
+			// The grid shows the table through its default view, so the current row index points
+			// into that view; on the grid's empty new row there is nothing to delete.
+			DataTable tbl = m_LayerDS.Tables["Layers"];
+			int row = dataGridLayer.CurrentRowIndex;
+			if(row >= 0 && row < tbl.DefaultView.Count)
+				tbl.Rows.Remove(tbl.DefaultView[row].Row);
 		}
 		
 		#region DataSet initialize Section
