@@ -46,17 +46,18 @@ namespace PlanePlot.Tests
 			using (MainWnd mainWnd = Harness.NewMainWnd())
 			{
 				IntegratorWnd integrator = OpenIntegrator(mainWnd);
-				DataTable layers = ((DataTable)Harness.Get<DataGrid>(integrator, "dataGridLayer").DataSource);
+				DataTable layers = (DataTable)Harness.Get<DataGrid>(integrator, "dataGridLayer").DataSource;
+				MapCtl map = Harness.Get<MapCtl>(integrator, "mapViewCtl");
 
 				Assert.Equal(2, layers.Rows.Count);
 				Assert.True((bool)layers.Rows[1]["Show"]);
 				Assert.EndsWith("planeplot-layer1.xml", (string)layers.Rows[1]["XmlFilePath"]);
-				Assert.Equal(2, Harness.Get<MapCtl>(integrator, "mapViewCtl").fileList.Count);
+				Assert.Equal(2, map.fileList.Count);
 				Assert.True(Pixels(integrator, Color.Red) > 0 && Pixels(integrator, Color.Green) > 0);
 
 				layers.Rows[1]["Show"] = false;
 				integrator.UpdateBtn_Click(null, null);
-				Assert.Equal(1, Harness.Get<MapCtl>(integrator, "mapViewCtl").fileList.Count);
+				Assert.Equal(1, map.fileList.Count);
 				Assert.Equal(0, Pixels(integrator, Color.Green));
 			}
 		}

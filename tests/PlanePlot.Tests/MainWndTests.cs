@@ -120,7 +120,8 @@ namespace PlanePlot.Tests
 		{
 			using (MainWnd mainWnd = Harness.NewMainWnd())
 			{
-				PropertyGrid grid = Harness.Get<PropertyGrid>(Harness.Get<PropertyWnd>(mainWnd, "propertyWnd"), "propertyGrid");
+				PropertyWnd panel = Harness.Get<PropertyWnd>(mainWnd, "propertyWnd");
+				PropertyGrid grid = Harness.Get<PropertyGrid>(panel, "propertyGrid");
 				PlaneView view = Harness.NewPlaneView(mainWnd);
 				RootData data = view.RootData;
 				Assert.Same(data.m_header, grid.SelectedObject);
@@ -132,8 +133,8 @@ namespace PlanePlot.Tests
 				data.m_nodes.Select(data.m_nodes[1]);
 				mainWnd.ShowObjectProperty();
 				Assert.Same(data.m_nodes[1], grid.SelectedObject);
-				Assert.Equal(150m, Harness.Get<NumericUpDown>(Harness.Get<PropertyWnd>(mainWnd, "propertyWnd"), "CmmPosX").Value);
-				Assert.Equal(-40m, Harness.Get<NumericUpDown>(Harness.Get<PropertyWnd>(mainWnd, "propertyWnd"), "CmmPosY").Value);
+				Assert.Equal(150m, Harness.Get<NumericUpDown>(panel, "CmmPosX").Value);
+				Assert.Equal(-40m, Harness.Get<NumericUpDown>(panel, "CmmPosY").Value);
 
 				Harness.Get<MenuItem>(mainWnd, "ShowHeaderInfo").PerformClick();
 				Assert.Same(data.m_header, grid.SelectedObject);
