@@ -344,6 +344,11 @@ namespace PlanePlot
         {
             // Old bindings are removed first. Otherwise each call would stack another binding on
             // the same Value property and keep the previous object bound.
+            // Mono leaves a cleared binding on the box's Validating event, still writing into its old
+            // object: the old bindings are set to write nothing first, on either runtime.
+            foreach (Control box in new Control[] { CmmHeight, CmmPosX, CmmPosY })
+                foreach (Binding old in box.DataBindings)
+                    old.DataSourceUpdateMode = DataSourceUpdateMode.Never;
             CmmHeight.DataBindings.Clear();
             CmmPosX.DataBindings.Clear();
             CmmPosY.DataBindings.Clear();

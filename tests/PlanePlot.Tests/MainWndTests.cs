@@ -144,5 +144,25 @@ namespace PlanePlot.Tests
 				Assert.Same(data.m_setting, grid.SelectedObject);
 			}
 		}
+
+		[Fact]
+		public void ACommonTabEditMovesOnlyTheNodeThePanelShows()
+		{
+			using (MainWnd mainWnd = Harness.NewMainWnd())
+			{
+				PlaneView view = Harness.NewPlaneView(mainWnd);
+				Node first = view.RootData.m_nodes[0], second = view.RootData.m_nodes[1];
+				float firstX = first.m_posX;
+				Harness.MouseUp(view, MouseButtons.Left, first.m_posX, first.m_posY);
+				Harness.MouseUp(view, MouseButtons.Left, second.m_posX, second.m_posY);
+
+				NumericUpDown posX = Harness.Get<NumericUpDown>(Harness.Get<PropertyWnd>(mainWnd, "propertyWnd"), "CmmPosX");
+				posX.Value = 150;
+				Harness.Raise(posX, "OnValidating", new System.ComponentModel.CancelEventArgs());
+
+				Assert.Equal(150f, second.m_posX);
+				Assert.Equal(firstX, first.m_posX);
+			}
+		}
 	}
 }
