@@ -208,6 +208,9 @@ namespace PlanePlot
 					{
 						Node theNode = m_rootData.m_nodes.GetLastSelection();
 						Node nearestNode = GetNearestNode(theNode);
+						// With no other node there is no distance to frame, and the region stays.
+						if(nearestNode==null)
+							break;
 
 						float r = (float)GetDistance(theNode.m_posX,theNode.m_posY,nearestNode.m_posX,nearestNode.m_posY);
 
@@ -215,7 +218,7 @@ namespace PlanePlot
 						newRect.Y = theNode.m_posY;
 						newRect.Height = r * 3;
 						newRect.Width = r * 3;
-						newRect.Offset(-newRect.Height/2,-newRect.Width);
+						newRect.Offset(-newRect.Width/2,-newRect.Height/2);
 					}
 					break;
 				case wiseDrawingMtd.show_all:

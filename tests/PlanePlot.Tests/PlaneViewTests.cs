@@ -62,6 +62,20 @@ namespace PlanePlot.Tests
 
 				Harness.Get<MenuItem>(view, "menuShowNodes").PerformClick();
 				Assert.Equal(all, view.m_rect);
+
+				// Centring on a node frames it with three times the distance to its nearest node.
+				Node first = view.RootData.m_nodes[0];
+				view.RootData.m_nodes.Select(first);
+				view.WiseDrawing(wiseDrawingMtd.center);
+				Assert.Equal(first.m_posX, view.m_rect.X + view.m_rect.Width / 2, 3);
+				Assert.Equal(first.m_posY, view.m_rect.Y + view.m_rect.Height / 2, 3);
+				Assert.Equal(3 * 80 * System.Math.Sqrt(2), view.m_rect.Width, 2);
+
+				// A node with no other node leaves the region as it is.
+				RectangleF centred = view.m_rect;
+				view.RootData.m_nodes.Remove(view.RootData.m_nodes[1]);
+				view.WiseDrawing(wiseDrawingMtd.center);
+				Assert.Equal(centred, view.m_rect);
 			}
 		}
 
