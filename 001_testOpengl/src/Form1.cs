@@ -921,6 +921,10 @@ public class Nodes:System.Collections.ICollection
 	public void Add(Node Object)
 	{
 		empArray.Add(Object);
+		// A node whose ID no other node holds keeps it, so the connections read from a file still
+		// name the right nodes.
+		if (GetWithID(Object.m_ID) == Object)
+			return;
 		int count = empArray.Count;
 		// A slot i in 0..count-1 starts as free; an existing ID clears its slot. IDs outside that
 		// range never block a slot.
@@ -938,8 +942,8 @@ public class Nodes:System.Collections.ICollection
 			if (id < count && id >= 0)
 				idUsed[id] = false;
 		}
-		// Among count slots at most count-1 can be taken, so one slot is always left and the ID is
-		// always overwritten, even if the XML gave one.
+		// Among count slots at most count-1 can be taken, so one slot is always left for the new
+		// node.
 		for (int i = 0;i < count;i++)
 		{
 			if (idUsed[i])

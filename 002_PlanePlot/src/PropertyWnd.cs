@@ -588,12 +588,16 @@ namespace PlanePlot
 			return empArray.GetEnumerator();		
 		}
 			
-		/** add a new node, its ID is automatically generated */
+		/** add a new node, it keeps an ID no other node holds, else its ID is automatically generated */
 		public void Add(Node Object)
 		{
 			// The new node is appended first, so it is counted in t_count but skipped by the scan
 			// below, which stops at t_count - 1.
 			empArray.Add(Object);
+			// A node whose ID no other node holds keeps it, so the connections read from a file
+			// still name the right nodes.
+			if (GetWithID(Object.m_ID) == Object)
+				return;
 			int t_count = empArray.Count;
 			// One flag per possible ID 0..t_count-1. The other t_count - 1 nodes can block at most
 			// t_count - 1 of these, so at least one stays free and the new node always gets an ID.

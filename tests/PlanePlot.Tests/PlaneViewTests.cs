@@ -41,6 +41,17 @@ namespace PlanePlot.Tests
 				Assert.Equal(1, opened.RootData.m_nodes[0].m_connIDs[0].id);
 				Assert.Equal(Color.Green.ToArgb(), opened.RootData.myUI.colorNode.ToArgb());
 				Assert.Equal(path, opened.RootData.m_header.XmlFilePath);
+
+				// After a delete the IDs are no longer 0 to n-1; a link still names the node it was made to.
+				Nodes nodes = opened.RootData.m_nodes;
+				nodes.Add(new Node());
+				nodes.connAtoB(nodes[1], nodes[2]);
+				nodes.Remove(nodes[0]);
+				Assert.True(opened.SaveAsXmlData(path));
+				Assert.True(opened.LoadXmlData(path));
+				nodes = opened.RootData.m_nodes;
+				Assert.Equal(new[] { 1, 2 }, new[] { nodes[0].m_ID, nodes[1].m_ID });
+				Assert.Same(nodes[1], nodes.GetWithID(nodes[0].m_connIDs[0].id));
 			}
 		}
 
