@@ -324,7 +324,7 @@ namespace PlanePlot
 		/// <summary>
 		/// Limits BinaryFormatter to a fixed list of types when reading PlotUI files.
 		/// </summary>
-		private sealed class PlotUIBinder : System.Runtime.Serialization.SerializationBinder
+		internal sealed class PlotUIBinder : System.Runtime.Serialization.SerializationBinder
 		{
 			private static readonly Type[] plotUITypes = { typeof(PlotUI), typeof(Color), typeof(Font), typeof(FontStyle), typeof(GraphicsUnit) };
 

@@ -571,6 +571,7 @@ namespace PlanePlot
 					fstm = new FileStream(path+".binary",FileMode.Open);
 
 					BinaryFormatter bf = new BinaryFormatter();
+					bf.Binder = new MapCtl.PlotUIBinder();
 					this.RootData.myUI = (PlotUI) bf.Deserialize(fstm);
 
 					fstm.Close();
