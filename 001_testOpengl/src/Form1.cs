@@ -310,9 +310,10 @@ namespace testOpengl
 			if (m_rootData == null)
 				return;
 
+			FileStream	fs = null;
 			try
 			{
-				FileStream	fs = new FileStream(file, System.IO.FileMode.Create);
+				fs = new FileStream(file, System.IO.FileMode.Create);
 				BinaryWriter writer = new BinaryWriter(fs);
 
 				// Layout per file: node count, then per node ID, X, Y, height as
@@ -345,6 +346,8 @@ namespace testOpengl
 			}
 			catch
 			{
+				if (fs != null)
+					fs.Close();
 				MessageBox.Show("unable to write to file");
 			}
 

@@ -558,9 +558,10 @@ namespace PlanePlot
 		}
 		public bool LoadXmlData(string path)
 		{
+			FileStream fstm = null;
 			try
 			{
-				FileStream fstm = new FileStream(path,FileMode.Open);
+				fstm = new FileStream(path,FileMode.Open);
 
 				if(fstm!=null)
 				{
@@ -581,6 +582,8 @@ namespace PlanePlot
 			}
 			catch 
 			{
+				if(fstm!=null)
+					fstm.Close();
 				MessageBox.Show("file type is not right");
 			}  //must be the right type
 			return false;

@@ -75,9 +75,10 @@ namespace PlanePlot
 		{
 			// Any failure, such as a missing file, malformed XML or a locked file, ends up at the
 			// one message below.
+			System.IO.FileStream fileReader = null;
 			try
 			{
-				System.IO.FileStream fileReader = new System.IO.FileStream(path, System.IO.FileMode.Open);
+				fileReader = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				XmlTextReader textReader = new XmlTextReader(fileReader);
 				// Clearing the resolver means no external DTDs or entities are fetched while
 				// reading.
@@ -88,11 +89,13 @@ namespace PlanePlot
 				MyText.Text = textReader.ReadOuterXml();
 				// !!! here if the xml reader is not closed
 				// there will be problem when access the file again
-				// Therefore we close it explicitly here
+				// Therefore we close it explicitly here, and in the catch when reading fails
 				fileReader.Close();
 			}
 			catch
 			{
+				if(fileReader!=null)
+					fileReader.Close();
 				MessageBox.Show("Save file before you can view it in xml format");
 			}
 		}

@@ -52,6 +52,31 @@ namespace PlanePlot.Tests
 			Application.DoEvents();
 		}
 
+		/// <summary>Runs an action that shows a message box, and closes the box as a user would.</summary>
+		public static void CloseMessageBoxes(Action action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name == "MessageBoxForm")
+					{
+						form.Close();
+						break;
+					}
+			};
+			timer.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+		}
+
 		public static void MouseUp(PlaneView view, MouseButtons button, float x, float y)
 		{
 			System.Drawing.Point p = view.ToClientPos(x, y);

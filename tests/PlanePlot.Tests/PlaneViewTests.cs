@@ -106,6 +106,11 @@ namespace PlanePlot.Tests
 				string text = Harness.Get<TextBox>(viewer, "MyText").Text;
 				Assert.StartsWith("<RootData", text);
 				Assert.EndsWith("</RootData>", text);
+
+				// A file that is not XML shows a message, and the file can be saved again.
+				File.WriteAllText(path, "not xml");
+				Harness.CloseMessageBoxes(() => viewer.InitText(path));
+				Assert.True(view.SaveAsXmlData(path));
 			}
 		}
 
