@@ -60,6 +60,8 @@ namespace PlanePlot
 		/// </summary>
 		public void rebuildImage()
 		{
+			if (myImage != null)
+				myImage.Dispose();
 			myImage = new Bitmap(ClientSize.Width, ClientSize.Height);
 			Graphics g = Graphics.FromImage(myImage);
 			g.Clear(Color.White);
@@ -75,9 +77,10 @@ namespace PlanePlot
 			{
 				foreach (string file_name in fileList)
 				{
+					FileStream file = null;
 					try
 					{
-						FileStream file = new FileStream(file_name, System.IO.FileMode.Open);
+						file = new FileStream(file_name, System.IO.FileMode.Open);
 						XmlSerializer serializer = new XmlSerializer(typeof(RootData));
 						RootData data = (RootData)serializer.Deserialize(file);
 						file.Close();
@@ -93,18 +96,21 @@ namespace PlanePlot
 					}
 					catch
 					{
+						if (file != null)
+							file.Close();
 						MessageBox.Show("file:" + file_name + " is not valid, this layer will not be draw");
 					}
 				}
 			}
+			g.Dispose();
 		}
 	
 		public void drawFromData(Graphics g, RootData data)
 		{
-			RectangleF bound_rect = GetBoundRect(data);
-
 			if (data == null)
 				return;
+
+			RectangleF bound_rect = GetBoundRect(data);
 
 			PlotUI ui = data.myUI;
 
@@ -281,6 +287,8 @@ namespace PlanePlot
 					downPt.Y = e.Y;
 					tmpRect.Location = downPt;
 					tmpRect.Size = new Size(0, 0);
+					if (tempImg != null)
+						tempImg.Dispose();
 					tempImg = (Image)myImage.Clone();
 				}
 			}

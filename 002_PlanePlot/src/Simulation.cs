@@ -457,8 +457,11 @@ namespace PlanePlot
 				dlg.Filter = "Image Files(*.BMP;*.JPG;*.GIF)|*.BMP;*.JPG;*.GIF|All files (*.*)|*.*";
 				if( dlg.ShowDialog() == DialogResult.OK )
 				{
-					// Image.FromFile keeps the file locked while the image is in use.
+					// Image.FromFile keeps the file locked while the image is in use; the image it
+					// replaces is released.
+					Image oldImage = myImage;
 					myImage = Image.FromFile(dlg.FileName);
+					oldImage.Dispose();
 				}
 			}
 		}

@@ -30,6 +30,10 @@ namespace PlanePlot.Tests
 				Assert.Equal(bound.X + bound.Width * 20 / map.ClientSize.Width, view.m_rect.X, 3);
 				Assert.Equal(bound.Width * 40 / map.ClientSize.Width, view.m_rect.Width, 3);
 				Assert.Equal(bound.Height * 40 / map.ClientSize.Height, view.m_rect.Height, 3);
+
+				// A null layer draws nothing.
+				map.SetMemLayer(null, shown);
+				Assert.Null(map.GetMemData());
 			}
 		}
 
