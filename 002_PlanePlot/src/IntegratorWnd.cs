@@ -291,9 +291,9 @@ namespace PlanePlot
 			{
 				try
 				{
-					// The DataSet is replaced before reading, so a file that fails to parse still
-					// leaves the old grid binding in place.
-					m_LayerDS = new DataSet();
+					// The file is read into a new DataSet, which replaces the old one only when it
+					// holds the Layers table; a file that fails leaves the old list in place.
+					DataSet layerDS = new DataSet();
 					XmlReaderSettings settings = new XmlReaderSettings();
 					// DTDs are refused and no resolver is set, so a layer list file cannot pull in
 					// external entities.
@@ -303,8 +303,11 @@ namespace PlanePlot
 					{
 						// ReadSchema takes the column types from the schema written by Save as
 						// with WriteSchema.
-						m_LayerDS.ReadXml(reader,XmlReadMode.ReadSchema);
+						layerDS.ReadXml(reader,XmlReadMode.ReadSchema);
 					}
+					if(layerDS.Tables["Layers"]==null)
+						throw new DataException("no Layers table");
+					m_LayerDS = layerDS;
 					this.BindDataSet();
 					// Redraws at once so the loaded list and the map agree.
 					this.UpdateBtn_Click(null,null);
