@@ -291,9 +291,7 @@ namespace testOpengl
 					}
 					catch
 					{
-						// Any deserialization or conversion failure is only written to the
-						// console; the user sees no message.
-						Console.Write("error opening file");
+						MessageBox.Show("error opening file");
 					}
 					// The stream is closed after the try block on both success and failure.
 					s.Close();
@@ -366,7 +364,7 @@ public class RootData
 	{
 		m_header.numofNodes = this.m_nodes.Count;
 
-		m_header.SupporttedNodesType = Enum.GetUnderlyingType(typeof(Tools)).ToString();
+		m_header.SupporttedNodesType = String.Join(",", Enum.GetNames(typeof(Tools)));
 
 		RectangleF rect = GetBound();
 

@@ -477,12 +477,10 @@ namespace PlanePlot
 		/** updates header data structure according to current data  */
 		public void UpdateHearder()
 		{
-			// Only the node count, the supported type name and the X/Y ranges are refreshed here;
+			// Only the node count, the supported type names and the X/Y ranges are refreshed here;
 			// call this before saving so the header matches m_nodes.
 			m_header.numofNodes = m_nodes.Count;
-			// This stores the name of the enum's underlying integer type, not the names of its
-			// members.
-			m_header.SupporttedNodesType = Enum.GetUnderlyingType(typeof(Tools)).ToString();
+			m_header.SupporttedNodesType = String.Join(",", Enum.GetNames(typeof(Tools)));
 			RectangleF boundingRect = GetBound();
 			m_header.X_range.from = boundingRect.Left;
 			m_header.X_range.to = boundingRect.Right;
