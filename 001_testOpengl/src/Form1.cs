@@ -929,10 +929,10 @@ public class Nodes:System.Collections.ICollection
 		int count = empArray.Count;
 		// A slot i in 0..count-1 starts as free; an existing ID clears its slot. IDs outside that
 		// range never block a slot.
-		bool[] idUsed = new bool[count];
+		bool[] idIsAvailable = new bool[count];
 		for (int i = 0;i < count;i++)
 		{
-			idUsed[i] = true;
+			idIsAvailable[i] = true;
 		}
 		// The new node is the last entry, so it is skipped; it receives the lowest free ID.
 		// Example: existing IDs 0, 2 and 7 give count 4, so slots 0 and 2 are cleared and the new
@@ -941,13 +941,13 @@ public class Nodes:System.Collections.ICollection
 		{
 			int id = ((Node)empArray[i]).m_ID;
 			if (id < count && id >= 0)
-				idUsed[id] = false;
+				idIsAvailable[id] = false;
 		}
 		// Among count slots at most count-1 can be taken, so one slot is always left for the new
 		// node.
 		for (int i = 0;i < count;i++)
 		{
-			if (idUsed[i])
+			if (idIsAvailable[i])
 			{
 				Object.m_ID = i;
 				break;

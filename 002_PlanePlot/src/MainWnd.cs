@@ -559,15 +559,15 @@ namespace PlanePlot
 
 		private void MainWnd_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Pen redPen;
+			Pen bluePen;
 			// Blue pen 10 wide with an arrow end cap; it is disposed after drawing because a new
 			// one is made on every paint.
-			redPen = new Pen(Color.Blue,10);
-			redPen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
-			redPen.StartCap= System.Drawing.Drawing2D.LineCap.Round;
+			bluePen = new Pen(Color.Blue,10);
+			bluePen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
+			bluePen.StartCap= System.Drawing.Drawing2D.LineCap.Round;
 			Graphics g =e.Graphics; 
-			g.DrawLine(redPen,10, 10, 200,200);
-			redPen.Dispose();
+			g.DrawLine(bluePen,10, 10, 200,200);
+			bluePen.Dispose();
 		}
 
 		private void mainBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)

@@ -17,7 +17,7 @@ namespace PlanePlot
 		public ArrayList dataList = new ArrayList();
 		public ArrayList fileList = new ArrayList();
 		private bool bWorking;
-		SelectionChanged c = null;
+		SelectionChanged selectionChanged = null;
 		public RectangleF m_rect;
 	
 		private Rectangle tmpRect = new Rectangle();
@@ -175,19 +175,19 @@ namespace PlanePlot
 		}
 
 		/// <summary>
-		/// Handlers are combined into c, and FireSelectionChanged invokes them.
+		/// Handlers are combined into selectionChanged, and FireSelectionChanged invokes them.
 		/// </summary>
 		public event SelectionChanged selectionEvent
 		{
-			add { c = (SelectionChanged)Delegate.Combine(c, value); }
-			remove { c = (SelectionChanged)Delegate.Remove(c, value); }
+			add { selectionChanged = (SelectionChanged)Delegate.Combine(selectionChanged, value); }
+			remove { selectionChanged = (SelectionChanged)Delegate.Remove(selectionChanged, value); }
 		}
 
 		public void FireSelectionChanged(RectangleF rect)
 		{
-			if (c != null)
+			if (selectionChanged != null)
 			{
-				c(rect);
+				selectionChanged(rect);
 			}
 		}
 

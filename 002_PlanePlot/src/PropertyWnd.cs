@@ -606,12 +606,12 @@ namespace PlanePlot
 			}
 			for (int j = 0; j < t_count - 1; j++)
 			{// For all nodes, we exclude the unavailable ID from our array avaliable ID's.
-				int Currentab = ((Node)empArray[j]).m_ID;
+				int id = ((Node)empArray[j]).m_ID;
 				// IDs outside 0..t_count-1 cannot collide with any candidate, so they are skipped
 				// rather than indexed.
-				if (Currentab < t_count && Currentab >= 0)
+				if (id < t_count && id >= 0)
 				{
-					idIsAvailable[Currentab] = false;
+					idIsAvailable[id] = false;
 				}
 			}
 			// This picks the smallest free ID. Example: existing IDs 0, 2, 7 give t_count = 4; 0
