@@ -974,8 +974,8 @@ public class Nodes:System.Collections.ICollection
 		{
 			if (((Node)empArray[i]).m_ID == nID)
 			{
-				if (m_selections.Contains((Node)empArray[i]))
-					m_selections.Remove((Node)empArray[i]);
+				if (m_selections.Contains(empArray[i]))
+					m_selections.Remove(empArray[i]);
 				empArray.RemoveAt(i);
 				break;
 			}

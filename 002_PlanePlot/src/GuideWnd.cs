@@ -100,10 +100,8 @@ namespace PlanePlot
 		#region processing for New, Load, Save xmldata
 		public void NewXmlData()
 		{
-			// The cast needs the parent form to be a MainWnd; any other parent throws
-			// InvalidCastException here.
 			PlaneView pv = new PlaneView();
-			pv.MdiParent = (MainWnd)this.ParentForm;		
+			pv.MdiParent = this.ParentForm;		
 			pv.NewXmlData();
 			pv.WiseDrawing(wiseDrawingMtd.show_all);
 			pv.Show();
@@ -120,7 +118,7 @@ namespace PlanePlot
 				if( fd.CheckFileExists )
 				{
 					PlaneView pv = new PlaneView();
-					pv.MdiParent = (MainWnd)this.ParentForm;
+					pv.MdiParent = this.ParentForm;
 					// A view that failed to load is disposed before it is shown, so no empty child
 					// window is left behind.
 					if( !pv.LoadXmlData(fd.FileName) )

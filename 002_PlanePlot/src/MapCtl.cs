@@ -179,8 +179,8 @@ namespace PlanePlot
 		/// </summary>
 		public event SelectionChanged selectionEvent
 		{
-			add { selectionChanged = (SelectionChanged)Delegate.Combine(selectionChanged, value); }
-			remove { selectionChanged = (SelectionChanged)Delegate.Remove(selectionChanged, value); }
+			add { selectionChanged += value; }
+			remove { selectionChanged -= value; }
 		}
 
 		public void FireSelectionChanged(RectangleF rect)

@@ -332,7 +332,7 @@ namespace PlanePlot
 						g.DrawEllipse(pen,rect);
 
 						rect.Offset(radius+3,radius+3);
-						g.DrawString((i+1).ToString(),f,selFontBr,(float)rect.Left,(float)rect.Top);
+						g.DrawString((i+1).ToString(),f,selFontBr,rect.Left,rect.Top);
 					}
 				}
 

@@ -599,7 +599,7 @@ namespace PlanePlot
 			int t_count = empArray.Count;
 			// One flag per possible ID 0..t_count-1. The other t_count - 1 nodes can block at most
 			// t_count - 1 of these, so at least one stays free and the new node always gets an ID.
-			bool[] idIsAvailable = new bool[(uint)t_count];
+			bool[] idIsAvailable = new bool[t_count];
 			for (int i = 0; i < t_count; i++)
 			{// We assume all ID's are avaliable
 				idIsAvailable[i] = true;
@@ -656,11 +656,11 @@ namespace PlanePlot
 			// Only the first node with this ID is removed. The loop stops straight after RemoveAt,
 			// so the shifted indices are never used.
 			for (int i = empArray.Count, j = 0; j < i; j++)
-				if ((((Node)empArray[j]).m_ID) == nID)
+				if (((Node)empArray[j]).m_ID == nID)
 				{
-					if (m_selections.Contains((Node)empArray[j]))
+					if (m_selections.Contains(empArray[j]))
 					{
-						m_selections.Remove((Node)empArray[j]);
+						m_selections.Remove(empArray[j]);
 					}
 					empArray.RemoveAt(j);
 					break;
@@ -671,7 +671,7 @@ namespace PlanePlot
 		public Node GetWithID(int nID)
 		{
 			for (int i = empArray.Count, j = 0; j < i; j++)
-				if ((((Node)empArray[j]).m_ID) == nID)
+				if (((Node)empArray[j]).m_ID == nID)
 				{
 					return (Node)empArray[j];
 				}
@@ -965,7 +965,7 @@ namespace PlanePlot
 			if (m_connIDs == null)
 			{
 				connTemp = new Conn[1];
-				connTemp[(connTemp.Length - 1)] = conn;
+				connTemp[connTemp.Length - 1] = conn;
 			}
 			else
 			{
@@ -979,7 +979,7 @@ namespace PlanePlot
 				// earlier still shows the old connections.
 				connTemp = new Conn[m_connIDs.Length + 1];
 				m_connIDs.CopyTo(connTemp, 0);
-				connTemp[(connTemp.Length - 1)] = conn;
+				connTemp[connTemp.Length - 1] = conn;
 			}
 			m_connIDs = connTemp;
 		}
@@ -992,7 +992,7 @@ namespace PlanePlot
 			int j = 0;
 			// Entries with a negative ID are dropped and the order of the rest is kept. If none
 			// remain, the array becomes null rather than empty, so callers must test for null.
-			Conn[] temp = new Conn[(uint)m_connIDs.Length];
+			Conn[] temp = new Conn[m_connIDs.Length];
 			for(int i =0; i < m_connIDs.Length; i++)
 			{
 				if(m_connIDs[i].id >= 0)
@@ -1005,7 +1005,7 @@ namespace PlanePlot
 				m_connIDs=null;
 			else
 			{
-				m_connIDs = new Conn[(uint)j];
+				m_connIDs = new Conn[j];
 				for(int i = 0; i < j; i++)
 				{
 					m_connIDs[i] = temp[i];

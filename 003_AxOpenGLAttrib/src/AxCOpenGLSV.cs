@@ -32,7 +32,7 @@ namespace AxOpenGLAttrib
         /// id.
         /// </summary>
         [DispId(-518)]
-		[System.ComponentModel.DesignerSerializationVisibility((System.ComponentModel.DesignerSerializationVisibility) DesignerSerializationVisibility.Hidden)]
+		[System.ComponentModel.DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public virtual string Caption
 		{
 			get
@@ -53,7 +53,7 @@ namespace AxOpenGLAttrib
 			}
 		}
 		
-        [System.ComponentModel.DesignerSerializationVisibility((System.ComponentModel.DesignerSerializationVisibility) DesignerSerializationVisibility.Hidden)]
+        [System.ComponentModel.DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         [DispId(1)]
 		public virtual string XMLFile
 		{
