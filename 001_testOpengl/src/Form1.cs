@@ -819,20 +819,18 @@ public class Node
 				newLength++;
 			}
 		}
-		Conn[] nullConn;
 		if (newLength == 0)
 		{
-			nullConn = null;
+			m_connIDs = null;
 		}
 		else
 		{
-			nullConn = new Conn[newLength];
+			m_connIDs = new Conn[newLength];
 			for (int n = 0;n < newLength;n++)
 			{
-				nullConn[n] = newConns[n];
+				m_connIDs[n] = newConns[n];
 			}
 		}
-		m_connIDs = nullConn;
 	}
 
 	public bool TestConnAt(int index)

@@ -321,8 +321,7 @@ namespace PlanePlot
 				RootData data = GetMemData();
 				if (data != null)
 				{
-					RectangleF bound_rect = GetBoundRect(data);
-					m_rect = bound_rect;
+					m_rect = GetBoundRect(data);
 					Invalidate();
 					FireSelectionChanged(m_rect);
 				}

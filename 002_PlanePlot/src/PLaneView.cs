@@ -542,8 +542,7 @@ namespace PlanePlot
 		public void NewXmlData()
 		{
 			m_rootData = new RootData();
-			RootData rootData = m_rootData;
-			rootData.m_header.XmlFilePath="";
+			m_rootData.m_header.XmlFilePath="";
 
 			Node node = new Node();
 			node.m_posX = 20;
@@ -553,8 +552,8 @@ namespace PlanePlot
 			node2.m_posX +=100;
 			node2.m_posY +=100;
 
-			rootData.m_nodes.Add(node);
-			rootData.m_nodes.Add(node2);
+			m_rootData.m_nodes.Add(node);
+			m_rootData.m_nodes.Add(node2);
 		}
 		public bool LoadXmlData(string path)
 		{
